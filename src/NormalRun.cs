@@ -132,12 +132,13 @@ public class NormalRun : BaseWindow
     /// </summary>
     private void OnFeedEnter()
     {
+        // The new task stops the stored coroutine when it first runs, and only then is its own
+        // handle stored in feedCoroutine.
+        // It runs before the images are set, as it ends by showing NoSelect.
+        feedCoroutine = StartCoroutine(SetFeedHighLightTask(false));
         DisPlayObj(true,_feedSelect);
         DisPlayObj(false,_feedNoSelect);
         DisPlayObj(false,_feedHighLight);
-        // The new task stops the stored coroutine when it first runs, and only then is its own
-        // handle stored in feedCoroutine.
-        feedCoroutine = StartCoroutine(SetFeedHighLightTask(false));
     }
 
 
@@ -185,10 +186,10 @@ public class NormalRun : BaseWindow
     }
     private void OnSteamEnter()
     {
+        steamCoroutine = StartCoroutine(SetSteamHighLightTask(false));
         DisPlayObj(true,_steamSelect);
         DisPlayObj(false,_steamNoSelect);
         DisPlayObj(false,_steamHighLight);
-        steamCoroutine = StartCoroutine(SetSteamHighLightTask(false));
     }
 
     private void OnSteamExit()
@@ -283,10 +284,10 @@ public class NormalRun : BaseWindow
 
     private void OnRefluxEnter()
     {
+        refluxCoroutine = StartCoroutine(SetRefluxHighLightTask(false));
         DisPlayObj(true,_refluxSelect);
         DisPlayObj(false,_refluxNoSelect);
         DisPlayObj(false,_refluxHighLight);
-        refluxCoroutine = StartCoroutine(SetRefluxHighLightTask(false));
     }
 
     private void OnRefluxExit()
