@@ -98,7 +98,8 @@ public static class PlaceholderScene
     public static string Describe(GameObject root)
     {
         var model = root.GetComponentsInChildren<Transform>(true).First(t => t.gameObject.name == "Model").gameObject;
-        return Shown(root).gameObject.name + ": " + ActiveNames(Shown(root).gameObject) + " | model: " + ActiveNames(model);
+        var window = Shown(root).gameObject;
+        return window.name + ": " + ActiveNames(window) + " | model: " + ActiveNames(model);
     }
 
     public static BaseWindow Shown(GameObject root) => root.GetComponentsInChildren<BaseWindow>(false).First();
