@@ -358,10 +358,9 @@ public class NormalRun : BaseWindow
         MRTKButtonListener.RemoveListener(_steamInteractable, _steamPressableButtonHoloLens2, OnSteamEnter, OnSteamExit, OnSteamPressed, OnSteamRelease);
         MRTKButtonListener.RemoveListener(_refluxInteractable, _refluxPressableButtonHoloLens2, OnRefluxEnter, OnRefluxExit, OnRefluxPressed, OnRefluxRelease);
         ListenerFrameComponent.Instance.normalRunSceneComponent.OnEnd();
-        // These stop by method name, but the blinks were started from IEnumerator instances. The
-        // stored Coroutine handles are what stop them in the other handlers.
-        StopCoroutine("SetFeedHighLightTask");
-        StopCoroutine("SetSteamHighLightTask");
-        StopCoroutine("SetRefluxHighLightTask");
+        // The blinks were started from IEnumerator instances, so their stored handles stop them.
+        if (feedCoroutine != null) StopCoroutine(feedCoroutine);
+        if (steamCoroutine != null) StopCoroutine(steamCoroutine);
+        if (refluxCoroutine != null) StopCoroutine(refluxCoroutine);
     }
 }

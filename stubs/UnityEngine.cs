@@ -102,11 +102,6 @@ namespace UnityEngine
             if (routine != null)
                 routine.stopped = true;
         }
-
-        /// <summary>Stops the coroutines started by this name; this stand-in starts none by name.</summary>
-        public void StopCoroutine(string methodName)
-        {
-        }
     }
 
     public sealed class Coroutine
