@@ -171,7 +171,7 @@ public class DeviceRun : BaseWindow
             return;
         ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         // The 245 ms wait lets the unpress sound play before this window hides; shortening it cuts
-        // the sound off, and a second release inside the wait can still start another switch.
+        // the sound off, and a second release inside the wait finds the next window already shown.
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
         // Hide before show so this window's OnViewHide removes its listeners before the next
         // window is set up.

@@ -82,5 +82,10 @@ public class JobTests : SceneTest
     {
         Do("focus DeviceSplit", "press DeviceSplit");
         Assert.Equal(new[] { "play ButtonPress", "play ButtonUnpress" }, Sounds());
+        // A second tap inside the 245 ms wait must not set the next window up twice.
+        Do("press DeviceSplit", "wait 0.25");
+        Sounds();
+        Do("focus Return", "press Return");
+        Assert.Equal(new[] { "play ButtonPress", "play ButtonUnpress" }, Sounds());
     }
 }

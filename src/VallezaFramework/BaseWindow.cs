@@ -53,10 +53,12 @@ namespace VallezaFramework
 
         /// <summary>
         /// Shows the window of that type: its GameObject goes active, then its Init adds its listeners.
+        /// A window already shown, as after a second release inside a switch's wait, is left as it is.
         /// </summary>
         protected void ShowView(Type type)
         {
             var view = transform.root.GetComponentsInChildren<BaseWindow>(true).First(window => window.GetType() == type);
+            if (view.gameObject.activeSelf) return;
             view.gameObject.SetActive(true);
             view.Init();
         }
