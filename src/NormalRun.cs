@@ -307,7 +307,7 @@ public class NormalRun : BaseWindow
         ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245f));
 
-        ListenerFrameComponent.Instance.normalRunSceneComponent.OnRefluxlick();
+        ListenerFrameComponent.Instance.normalRunSceneComponent.OnRefluxClick();
         
         DisPlayObj(false, _refluxPressableButtonHoloLens2.gameObject);
         DisPlayObj(false,_refluxSelect.gameObject);

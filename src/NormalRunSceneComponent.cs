@@ -86,14 +86,14 @@ public class NormalRunSceneComponent : SceneComponent
     /// chain the steam and feed blinks are too, which leaves no button showing.
     /// </summary>
     [AddListenerEvent]
-    private async void OnRefluxlick()
+    private async void OnRefluxClick()
     {
         DisplayEntity(true ,"tx3-1", "jiantou-1-1");
-        AddTask("OnRefluxlick1", 1, 1, action: () =>
+        AddTask("OnRefluxClick1", 1, 1, action: () =>
         {
             DisplayEntity(true ,"tx1-1", "tx1-2", "tx1-3", "tx1-4", "tx1-5", "tx1-6", "jiantou-1-2 (2)", "jiantou-1-2 (1)", "jiantou-1-2");
         });
-        AddTask("OnRefluxlick2", 2, 1, action: () =>
+        AddTask("OnRefluxClick2", 2, 1, action: () =>
         {
             //禁用回流高亮
             ListenerFrameComponent.Instance.normalRun.SetRefluxHighLightState(false);
@@ -132,7 +132,7 @@ public class NormalRunSceneComponent : SceneComponent
         DeleteTask("OnSteamClick2");
         DeleteTask("OnSteamClick3");
 
-        DeleteTask("OnRefluxlick1");
-        DeleteTask("OnRefluxlick2");
+        DeleteTask("OnRefluxClick1");
+        DeleteTask("OnRefluxClick2");
     }
 }

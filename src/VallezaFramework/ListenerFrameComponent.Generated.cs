@@ -23,7 +23,7 @@ namespace VallezaFramework
             public void OnInit() => Instance.Invoke("NormalRunSceneComponent", "OnInit");
             public void OnFeedClick() => Instance.Invoke("NormalRunSceneComponent", "OnFeedClick");
             public void OnSteamClick() => Instance.Invoke("NormalRunSceneComponent", "OnSteamClick");
-            public void OnRefluxlick() => Instance.Invoke("NormalRunSceneComponent", "OnRefluxlick");
+            public void OnRefluxClick() => Instance.Invoke("NormalRunSceneComponent", "OnRefluxClick");
             public void OnEnd() => Instance.Invoke("NormalRunSceneComponent", "OnEnd");
         }
 
